@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+[Serializable]
+public enum TweakMode34
+{
+	Basic = 0,
+	Complex = 1,
+}

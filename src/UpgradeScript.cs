@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class UpgradeScript : MonoBehaviour
+{
+	public virtual  void  Start ()
+	{
+	}
+	public virtual  void  Update ()
+	{
+	}
+	public virtual  void  Main ()
+	{
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System;
+using Boo.Lang;
+
+[Serializable]
+public class building3 : MonoBehaviour {
+	public GameObject convest;
+	public bool BComplit;
+	public bool skills2;
+	// Use this for initialization
+	public virtual void  Start (){
+		
+	}
+	
+	// Update is called once per frame
+	public virtual void  Update (){
+		if (BComplit == true)  convest.SetActiveRecursively(false);
+		// While the shared building flag is set, a coroutine is started every frame, each one
+		// marking the building complete and playing its sound.
+		if (BuildingScript.BuldTime == Convert.ToBoolean(true)) StartCoroutine (BB());
+	}
+	public virtual void  R (){
+		transform.Translate(new Vector3(0.2f,0,0)); 
+	}
+	public virtual void  L (){
+		transform.Translate(new Vector3(-0.2f,0,0)); 
+	}
+	public virtual void  F (){
+		// F and B move on the local y axis in 0.2-unit steps, and Rot turns around z, matching the
+		// building's local axes.
+		transform.Translate(new Vector3(0,-0.2f,0)); 
+	}
+	public virtual void  B (){
+		transform.Translate(new Vector3(0,0.2f,0)); 
+	}
+	public virtual void  Rot (){
+		transform.Rotate(new Vector3(0,0,5));
+	}
+	public virtual void  Build (){
+		StartCoroutine (BB());
+	}
+	public virtual void  Remov (){
+		Destroy (gameObject, 0.2f);
+	}
+	public virtual IEnumerator  BB (){
+		yield return new WaitForSeconds(0.2f);
+		BComplit = true;
+		GetComponent<AudioSource>().Play ();
+	}
+	public virtual void  Skills (){
+		// This branch sets skills2 true and then false again, so ScreenScript.skills ends up true.
+		if (skills2==false) {
+			skills2=true;
+			ScreenScript.skills = true;
+			skills2=false;
+		}
+		else{
+			skills2=false;
+			ScreenScript.skills = false;
+		} 
+	}
+}
