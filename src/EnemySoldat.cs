@@ -533,17 +533,17 @@ public class EnemySoldat : MonoBehaviour
         }
     }
     /// <summary>
-    /// Static, shared by all soldiers; once set, no further soldier reaches the XP grant in the
-    /// shown code.
+    /// Each soldier's own flag, so that its XP is granted once although its death lasts several
+    /// frames.
     /// </summary>
-    public static bool XPBO;
+    public bool XPBO;
     public virtual void XPAD()
     {
-        if (!EnemySoldat.XPBO)
+        if (!this.XPBO)
         {
             ScreenScript.XP += 100;
             ScreenScript.XPB = true;
-            EnemySoldat.XPBO = true;
+            this.XPBO = true;
         }
     }
     bool shotB;

@@ -302,7 +302,7 @@ public class Player : MonoBehaviour
 	{
 		if (ScreenScript.battery > 0)
 		{
-			Quaternion rotation = Quaternion.LookRotation (BuildP.transform.position - transform.position);
+			Quaternion rotation = Quaternion.LookRotation (ShotP.transform.position - transform.position);
 
 			transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime*3);
 		}

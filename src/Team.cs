@@ -26,10 +26,8 @@ public class Team : MonoBehaviour {
 	public static bool PB3;
 	// Use this for initialization
 	public virtual void  Start (){
-		// Player1 is bound to the object named Player2 and Player2 to Player1; the fields hold
-		// those swapped objects.
-		Player1 = GameObject.Find ("Player2");
-		Player2 = GameObject.Find ("Player1");
+		Player1 = GameObject.Find ("Player1");
+		Player2 = GameObject.Find ("Player2");
 		Player3 = GameObject.Find ("Player3");
 	}
 	

@@ -50,11 +50,10 @@ public class building3 : MonoBehaviour {
 		GetComponent<AudioSource>().Play ();
 	}
 	public virtual void  Skills (){
-		// This branch sets skills2 true and then false again, so ScreenScript.skills ends up true.
+		// Each call toggles the skills on or off.
 		if (skills2==false) {
 			skills2=true;
 			ScreenScript.skills = true;
-			skills2=false;
 		}
 		else{
 			skills2=false;
