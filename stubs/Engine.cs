@@ -129,10 +129,10 @@ namespace UnityEngine
 	}
 
 	/// <summary>Moves its object straight toward destination at speed units per second of game time and
-	/// stops stoppingDistance short of it.</summary>
+	/// stops stoppingDistance short of it. The speed starts at the engine's default, which some scripts keep.</summary>
 	public class NavMeshAgent : Component
 	{
-		public float speed;
+		public float speed = 3.5f;
 		public float stoppingDistance;
 		Vector3 target;
 		bool going;

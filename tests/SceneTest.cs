@@ -5,7 +5,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a cleared scene, with time running, nothing held and a set seed.
+/// Each test starts from a cleared scene, with time running, nothing held, a set seed and the
+/// shared flags the scripts leave behind cleared.
 /// </summary>
 public abstract class SceneTest
 {
@@ -20,12 +21,14 @@ public abstract class SceneTest
 		Player.@event = 0;
 		ScreenScript.battery = 1;
 		ScreenScript.XP = 0;
+		ScreenScript.engage = false;
+		BuildingScript.BuldTime = false;
 	}
 
-	/// <summary>Runs frames of 0.1 s.</summary>
-	protected static void Run(int frames)
+	/// <summary>Runs frames, of 0.1 s unless told.</summary>
+	protected static void Run(int frames, float seconds = 0.1f)
 	{
-		for (int i = 0; i < frames; i++) Scene.Frame(0.1f);
+		for (int i = 0; i < frames; i++) Scene.Frame(seconds);
 	}
 
 	/// <summary>A new object in the scene at that place, with that tag.</summary>
@@ -36,9 +39,40 @@ public abstract class SceneTest
 		return o;
 	}
 
+	/// <summary>A prefab, tagged so that its copies can be counted.</summary>
+	protected static GameObject Prefab(string name, string tag)
+	{
+		var prefab = Scene.Prefab(name);
+		prefab.tag = tag;
+		return prefab;
+	}
+
+	protected static int Count(string tag)
+	{
+		return GameObject.FindGameObjectsWithTag(tag).Length;
+	}
+
 	/// <summary>A script on a new object, its empty fields given blank objects.</summary>
 	protected static T Make<T>(string name) where T : MonoBehaviour, new()
 	{
 		return Scene.Fill(new GameObject(name).AddComponent<T>());
+	}
+
+	/// <summary>Reports a contact as the engine does: OnTrigger... gets the other's Collider,
+	/// OnCollision... a Collision with it.</summary>
+	protected static void Contact(Component target, string message, GameObject other)
+	{
+		target.gameObject.SendMessage(message, message.StartsWith("OnTrigger")
+			? other.GetComponent<Collider>() ?? other.AddComponent<Collider>() : (object)new Collision(other));
+	}
+
+	/// <summary>The mission's HUD, for a mission of one goal.</summary>
+	protected static ScreenScript MakeHud()
+	{
+		ScreenScript.PauseV = false;
+		var hud = Make<ScreenScript>("HUD");
+		hud.Subject = "Hold the bridge";
+		hud.MissionGoal = 1;
+		return hud;
 	}
 }

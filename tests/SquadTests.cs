@@ -3,7 +3,7 @@ using Xunit;
 
 public class SquadTests : SceneTest
 {
-	/// <summary>The team at the base and its three teammates with their markers, an enemy far away.</summary>
+	/// <summary>The team at its base and its three teammates on their markers, an enemy far away.</summary>
 	static Team MakeSquad()
 	{
 		Team.Pl1 = Team.Pl2 = Team.Pl3 = false;
@@ -30,5 +30,82 @@ public class SquadTests : SceneTest
 		Run(2);
 		Assert.NotNull(GameObject.Find("Player1"));
 		Assert.Null(GameObject.Find("Player2"));
+	}
+
+	[Fact]
+	public void AssistTwoAndThreeFillTheSlotsInOrderOnePerCall()
+	{
+		var team = new GameObject("Base").AddComponent<Team>();
+		Team.Pl1 = Team.Pl2 = Team.Pl3 = false;
+		team.basUp = 2;
+		team.AddFriend1();
+		Assert.True(Team.Pl1 && !Team.Pl2);
+		team.AddFriend1();
+		Assert.True(Team.Pl2);
+		Team.Pl1 = false;
+		team.AddFriend1();
+		Assert.True(Team.Pl1 && !Team.Pl3);
+		Team.Pl1 = Team.Pl2 = false;
+		team.basUp = 3;
+		team.AddFriend1();
+		Assert.True(Team.Pl1 && !Team.Pl2);
+		team.AddFriend1();
+		Assert.True(Team.Pl2 && !Team.Pl3);
+		team.AddFriend1();
+		Assert.True(Team.Pl3);
+	}
+
+	[Fact]
+	public void ATeammateFollowsItsMarkerThenChasesAndShootsTheNearestEnemyInRange()
+	{
+		MakeSquad();
+		Player.AssistU = 1;
+		CameraS.Move = true;
+		var mate = GameObject.Find("Player1").GetComponent<Friend1>();
+		mate.AtractDist = 20;
+		mate.theShot = Prefab("Shot", "Ammo");
+		GameObject.Find("target1").transform.position = new Vector3(5, 0, 10);
+		// It comes in at the base, 39 from its marker.
+		Run(130);
+		Assert.True(Vector3.Distance(mate.transform.position, new Vector3(5, 0, 10)) < 0.5f);
+		Put("Near", 8, 10, "Enemy").AddComponent<Collider>().radius = 1.5f;
+		Run(10);
+		Assert.NotEqual(0, Count("Ammo"));
+		Assert.True(ScreenScript.battery < 1);
+	}
+
+	[Fact]
+	public void ATeammateTakesThreeFromAnExplosionAndOneFromABullet()
+	{
+		Put("Enemy", 100, 100, "Enemy");
+		Put("target2", 0, 0);
+		var o = Put("Player2", 0, 0, "friend");
+		o.AddComponent<NavMeshAgent>();
+		o.AddComponent<Animator>();
+		var mate = Scene.Fill(o.AddComponent<Friend2>());
+		Run(1);
+		Friend2.health = 10;
+		Contact(mate, "OnCollisionEnter", Put("Blast", 0, 0, "Exp"));
+		Contact(mate, "OnCollisionEnter", Put("Bullet", 0, 0, "Ammo"));
+		Assert.Equal(6, Friend2.health);
+	}
+
+	[Fact]
+	public void ATeammateThatDiesLeavesTheTeamAndComesBackAtTheBaseWithHealth10()
+	{
+		MakeSquad();
+		Player.AssistU = 1;
+		Run(2);
+		var mate = GameObject.Find("Player1");
+		Friend1.health = 0;
+		Run(40);
+		Assert.Null(GameObject.Find("Player1"));
+		Assert.True(Team.Pl1);
+		// The first teammate leaves the team 5 s after its death; those started on the frames after
+		// it keep it out until 8 s.
+		Run(45);
+		Assert.Same(mate, GameObject.Find("Player1"));
+		Assert.True(Vector3.Distance(mate.transform.position, new Vector3(-20, 0, -20)) < 2);
+		Assert.Equal(10, Friend1.health);
 	}
 }
