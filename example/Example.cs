@@ -6,25 +6,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 static class Example
 {
 	static string scene;
 	static Func<string> screen;
 	static GameObject soldier;
+	static MapMission map;
 	static readonly HashSet<GameObject> landed = new HashSet<GameObject>();
 
 	static void Main()
 	{
 		Load("Intro");
-		Frame();
 		Show("the intro turns");
 		RunUntilAsked();
 
 		var menu = Load((string)Application.requested);
-		var map = GameObject.Find("MapPoint1").GetComponent<MapMission>();
-		Frame();
 		Show("the main menu");
 		menu.start();
 		Frame();
@@ -37,7 +34,6 @@ static class Example
 		Load((string)Application.requested);
 		var player = GameObject.Find("Player0").GetComponent<Player>();
 		var hud = GameObject.Find("HUD").GetComponent<ScreenScript>();
-		Frame();
 		Show("the mission starts");
 		player.EventFu();
 		Input.mouseButtons.Add(0);
@@ -48,7 +44,6 @@ static class Example
 		hud.Continu();
 
 		Load((string)Application.requested);
-		Frame();
 		Show("Continue: the menu with the XP and money the win added");
 	}
 
@@ -68,7 +63,6 @@ static class Example
 
 	static void RunUntilAsked()
 	{
-		Application.requested = null;
 		while (Application.requested == null) Frame();
 	}
 
@@ -82,8 +76,16 @@ static class Example
 		return "shown: " + string.Join(", ", panels.Where(p => p.activeSelf).Select(p => p.name));
 	}
 
-	/// <summary>Clears the scene and builds the one asked for; returns the menu's script where it has one.</summary>
+	/// <summary>Clears the scene, builds the one asked for and runs its first frame; returns the menu's
+	/// script where it has one.</summary>
 	static MainMenuscript Load(string name)
+	{
+		var menu = Build(name);
+		Frame();
+		return menu;
+	}
+
+	static MainMenuscript Build(string name)
 	{
 		Scene.Clear();
 		scene = Application.loadedLevelName = name;
@@ -102,7 +104,7 @@ static class Example
 			menu.Menu2 = name == "MainMenu2";
 			var point = new GameObject("MapPoint1");
 			point.transform.parent = menu.Map.transform;
-			var map = Scene.Fill(point.AddComponent<MapMission>());
+			map = Scene.Fill(point.AddComponent<MapMission>());
 			map.ThisPoint = 1;
 			map.MissionN = 3;
 			screen = () => $"{Shown(menu.MainMenu, menu.MenuG, menu.UpgradeG, menu.Map, menu.Tuto, menu.BG)}; "
