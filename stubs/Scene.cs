@@ -44,7 +44,7 @@ namespace UnityEngine
 				if (s.started && Runs(s)) Call(s, "Update", null);
 			foreach (var r in routines.ToArray())
 				if (r.frame < frame && Time.time >= r.due) Step(r);
-			foreach (var o in objects.ToArray())
+			foreach (var o in objects)
 				if (o.active) o.GetComponent<NavMeshAgent>()?.Move();
 			foreach (var d in destroys.Where(d => d.Value <= Time.time).ToList())
 				Remove(d.Key);
