@@ -106,7 +106,7 @@ public class Friend1 : MonoBehaviour
         }
 
         // Runs every frame after death, starting new EndIt and DestR coroutines each time; the
-        // first ones to finish deactivate the object, which stops the rest.
+        // first EndIt frees the team slot, and Team's deactivation stops the rest.
         if (Friend1.health <= 0)
         {
             Friend1.speed = 0;
@@ -119,7 +119,7 @@ public class Friend1 : MonoBehaviour
 
     public virtual System.Collections.IEnumerator DestR()
     {
-        yield return new UnityEngine.WaitForSeconds(3);
+        yield return new UnityEngine.WaitForSeconds(6);
         ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
     }
 

@@ -101,8 +101,8 @@ public class Friend2 : MonoBehaviour
             }
         }
 
-        // Repeats every frame after death, launching coroutines until deactivation three seconds
-        // later.
+        // Repeats every frame after death, launching coroutines until Team deactivates it once the
+        // first EndIt has freed its slot.
         if (Friend2.health <= 0)
         {
             Friend2.speed = 0;
@@ -115,7 +115,7 @@ public class Friend2 : MonoBehaviour
 
     public virtual System.Collections.IEnumerator DestR()
     {
-        yield return new UnityEngine.WaitForSeconds(3);
+        yield return new UnityEngine.WaitForSeconds(6);
         ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
     }
 

@@ -115,7 +115,7 @@ public class Friend3 : MonoBehaviour
 
 	public virtual IEnumerator DestR()
 	{
-		yield return new WaitForSeconds (4);
+		yield return new WaitForSeconds (6);
 
 		gameObject.SetActiveRecursively(false);
 	}

@@ -43,11 +43,13 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			activeSelf = value;
+			Scene.EndRoutines();
 		}
 
 		public void SetActiveRecursively(bool value)
 		{
 			activeSelf = value;
+			Scene.EndRoutines();
 			foreach (var child in Scene.objects.ToArray())
 				if (child.transform.parent == transform) child.SetActiveRecursively(value);
 		}

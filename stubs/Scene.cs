@@ -43,7 +43,7 @@ namespace UnityEngine
 			foreach (var s in now)
 				if (s.started && Runs(s)) Call(s, "Update", null);
 			foreach (var r in routines.ToArray())
-				if (r.frame < frame && Time.time >= r.due) Step(r);
+				if (routines.Contains(r) && r.frame < frame && Time.time >= r.due) Step(r);
 			foreach (var o in objects)
 				if (o.active) o.GetComponent<NavMeshAgent>()?.Move();
 			foreach (var d in destroys.Where(d => d.Value <= Time.time).ToList())
@@ -92,6 +92,13 @@ namespace UnityEngine
 			scripts.RemoveAll(s => s.gameObject == o);
 			routines.RemoveAll(r => r.owner.gameObject == o);
 			destroys.Remove(o);
+		}
+
+		/// <summary>Ends the coroutines of scripts whose object is no longer active, as the engine does;
+		/// they do not resume when it is activated again.</summary>
+		internal static void EndRoutines()
+		{
+			routines.RemoveAll(r => !r.owner.gameObject.active);
 		}
 
 		static bool Runs(MonoBehaviour s)

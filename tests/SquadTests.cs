@@ -94,18 +94,19 @@ public class SquadTests : SceneTest
 	public void ATeammateThatDiesLeavesTheTeamAndComesBackAtTheBaseWithHealth10()
 	{
 		MakeSquad();
-		Player.AssistU = 1;
-		Run(2);
-		var mate = GameObject.Find("Player1");
-		Friend1.health = 0;
-		Run(40);
-		Assert.Null(GameObject.Find("Player1"));
-		Assert.True(Team.Pl1);
-		// The first teammate leaves the team 5 s after its death; those started on the frames after
-		// it keep it out until 8 s.
-		Run(45);
-		Assert.Same(mate, GameObject.Find("Player1"));
-		Assert.True(Vector3.Distance(mate.transform.position, new Vector3(-20, 0, -20)) < 2);
-		Assert.Equal(10, Friend1.health);
+		Player.AssistU = 3;
+		// They come in at the base and walk to their markers, 25 to 40 away.
+		Run(130);
+		var mates = new[] { GameObject.Find("Player1"), GameObject.Find("Player2"), GameObject.Find("Player3") };
+		Friend1.health = Friend2.health = Friend3.health = 0;
+		// Each leaves the team 5 s after its death, is hidden and put at the base, and the team takes
+		// it back, one a frame.
+		Run(57);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Same(mates[i], GameObject.Find("Player" + (i + 1)));
+			Assert.True(Vector3.Distance(mates[i].transform.position, new Vector3(-20, 0, -20)) < 3);
+		}
+		Assert.True(Friend1.health == 10 && Friend2.health == 10 && Friend3.health == 10);
 	}
 }
