@@ -544,7 +544,7 @@ public class Player : MonoBehaviour
     {
         if (ScreenScript.XP >= 1000 && GrenadU <= 5)
         {
-            GrenadU += 1;
+            grenadNum += 1;
 
             ScreenScript.XP -= 1000;
         }
@@ -609,7 +609,7 @@ public class Player : MonoBehaviour
 		MeleeU = PlayerPrefs.GetFloat(" MeleeU ");
 		ShotDrU = PlayerPrefs.GetFloat(" ShotDrU ");
 		HealthU = PlayerPrefs.GetFloat(" HealthU ");
-		GrenadU = PlayerPrefs.GetFloat(" GrenadU");
+		grenadNum = (int) PlayerPrefs.GetFloat(" GrenadU");
 		Assist = PlayerPrefs.GetFloat(" Assist");
 	}
 

@@ -232,7 +232,7 @@ public class ScreenScript : MonoBehaviour {
 	}
 	public virtual void  MainMenu (){
 		
-		Application.LoadLevel("Menu");
+		Application.LoadLevel("MainMenu");
 		 
 	}
 	public virtual void  FullResource (){

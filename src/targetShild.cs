@@ -4,10 +4,10 @@ using UnityEngine;
 public class targetShild : MonoBehaviour
 {
 	/// <summary>
-	/// Shared by every instance, so the first Update of any target places them all.
+	/// Set by Start, so each target places itself on its first Update.
 	/// </summary>
 	[NonSerialized]
-	public static bool Placed;
+	public bool Placed;
 	public float timer;
 	public int Rnd;
 	public bool findF;

@@ -87,6 +87,8 @@ public class MissionTests : SceneTest
 		Assert.Equal(1, AudioListener.volume);
 		hud.FullResource();
 		Assert.Equal(50000, ScreenScript.XP);
+		hud.MainMenu();
+		Assert.Equal("MainMenu", Application.requested);
 		hud.Continu();
 		Assert.Equal("MainMenu2", Application.requested);
 		Application.loadedLevel = 3;

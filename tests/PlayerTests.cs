@@ -183,10 +183,33 @@ public class PlayerTests : SceneTest
 			buy();
 			Assert.Equal(price - 1, ScreenScript.XP);
 			ScreenScript.XP = 100000;
-			for (int i = 0; i < 10; i++) buy();
+			// A frame between buys, as between clicks: Player.Update copies the grenades into GrenadU.
+			for (int i = 0; i < 10; i++)
+			{
+				buy();
+				Run(1);
+			}
 			Assert.Equal(100000 - price * times, ScreenScript.XP);
 		}
 		Assert.Equal(new[] { 6f, 6, 500, 3, 6, 4 }, new[] { player.SpeedU, player.ShotNU, player.HealthU, player.RadarU, player.GrenadU, player.Assist });
+	}
+
+	[Fact]
+	public void ABoughtGrenadeStaysInHandAndHoldingZLoadsTheSavedGrenades()
+	{
+		var player = MakePlayer();
+		Run(1);
+		ScreenScript.XP = 1500;
+		player.UpGrenad();
+		Run(3);
+		Assert.Equal(1, Player.grenadNum);
+		Assert.Equal(500, ScreenScript.XP);
+		PlayerPrefs.SetFloat(" GrenadU", 3);
+		Input.keys.Add("z");
+		Run(1);
+		Input.keys.Clear();
+		Run(2);
+		Assert.Equal(3, Player.grenadNum);
 	}
 
 	[Fact]

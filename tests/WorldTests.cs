@@ -190,18 +190,25 @@ public class WorldTests : SceneTest
 		return marker;
 	}
 
-	[Fact]
-	public void AMarkerTakesARandomPlace15To35FromItsParentAndMovesOnItsTimer()
+	static bool From15To35(Vector3 p)
 	{
-		var marker = MakeMarker();
+		return Math.Abs(p.x) >= 15 && Math.Abs(p.x) <= 35 && Math.Abs(p.z) >= 15 && Math.Abs(p.z) <= 35;
+	}
+
+	[Fact]
+	public void EachMarkerTakesARandomPlace15To35FromItsParentAndMovesOnItsTimer()
+	{
+		var markers = new[] { MakeMarker(), MakeMarker() };
 		Run(1);
+		Assert.All(markers, m => Assert.True(From15To35(m.transform.localPosition)));
+		var marker = markers[0];
 		var place = marker.transform.localPosition;
 		Run(30);
 		Assert.Equal(place, marker.transform.localPosition);
 		Run(30);
 		Assert.NotEqual(place, marker.transform.localPosition);
 		var places = Enumerable.Range(0, 20).Select(i => { marker.Place(); return marker.transform.localPosition; }).ToArray();
-		Assert.All(places, p => Assert.True(Math.Abs(p.x) >= 15 && Math.Abs(p.x) <= 35 && Math.Abs(p.z) >= 15 && Math.Abs(p.z) <= 35));
+		Assert.All(places, p => Assert.True(From15To35(p)));
 		Assert.Contains(places, p => p.x < 0);
 		Assert.Contains(places, p => p.z > 0);
 	}
