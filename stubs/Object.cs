@@ -43,13 +43,12 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			activeSelf = value;
-			Scene.EndRoutines();
+			if (!value) Scene.EndRoutines();
 		}
 
 		public void SetActiveRecursively(bool value)
 		{
-			activeSelf = value;
-			Scene.EndRoutines();
+			SetActive(value);
 			foreach (var child in Scene.objects.ToArray())
 				if (child.transform.parent == transform) child.SetActiveRecursively(value);
 		}
