@@ -79,8 +79,8 @@ public class EnemyBall : MonoBehaviour
     public virtual void Radar()
     {
         Debug.DrawRay(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl, 0, DetectDistance)), Color.red);
-        // Each ray overwrites FindP, so only the last ray cast decides the result, and a hit on a
-        // non-player leaves FindP unchanged.
+        // FindP is true when any ray of the fan hits the player this frame.
+        FindP = false;
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
@@ -90,10 +90,6 @@ public class EnemyBall : MonoBehaviour
             }
             
         }
-        else
-        {
-            FindP = false;
-        }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * -1, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -102,10 +98,6 @@ public class EnemyBall : MonoBehaviour
                
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * -0.5f, 0, DetectDistance)), out hit, DetectDistance))
@@ -117,10 +109,6 @@ public class EnemyBall : MonoBehaviour
             }
         }
         
-        else
-        {
-            FindP = false;
-        }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * 0.5f, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -129,10 +117,6 @@ public class EnemyBall : MonoBehaviour
                
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
         
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * -0.75f, 0, DetectDistance)), out hit, DetectDistance))
@@ -143,10 +127,6 @@ public class EnemyBall : MonoBehaviour
                 FindP = true;
             }
         }
-        else
-        {
-            FindP = false;
-        }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * 0.75f, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
@@ -154,10 +134,6 @@ public class EnemyBall : MonoBehaviour
                
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * -0.25f, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -167,20 +143,12 @@ public class EnemyBall : MonoBehaviour
                 FindP = true;
             }
         }
-        else
-        {
-            FindP = false;
-        }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 0.5F, 0)), transform.TransformDirection(new Vector3(Engl * 0.25f, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
             {
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
         // Alert builds faster up close: at 60 fps it reaches 1 in about 6 frames within 8 units
         // and about 9 frames beyond.
@@ -229,9 +197,8 @@ public class EnemyBall : MonoBehaviour
     }
     public virtual void LookAtPlayer()
     {
-        if (atractB == true)
+        if (atractB == true && closest != null)
         {
-            // closest must be set; this throws if no Player object exists.
             Quaternion rotation = Quaternion.LookRotation(closest.transform.position - transform.position);
             transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * 5);
         }
@@ -321,7 +288,7 @@ public class EnemyBall : MonoBehaviour
             dist2 = Vector3.Distance(StarP, transform.position);
             // dist and dist2 are refreshed after they are used above, so those decisions lag one
             // frame behind.
-            dist = Vector3.Distance(closest.transform.position, transform.position);
+            dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
             // NavMesh speed is twice the internal speed value, so 3 becomes 6.
             agent.speed = speed * 2;
 

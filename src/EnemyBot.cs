@@ -60,6 +60,7 @@ public class EnemyBot : MonoBehaviour
     public virtual void Radar()
     {
         Debug.DrawRay(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl, 0, DetectDistance)), Color.red);
+        FindP = false;
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
@@ -68,10 +69,6 @@ public class EnemyBot : MonoBehaviour
                 FindP = true;
             }
 
-        }
-        else
-        {
-            FindP = false;
         }
 
         Debug.DrawRay(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * -1, 0, DetectDistance)), Color.red);
@@ -84,10 +81,6 @@ public class EnemyBot : MonoBehaviour
             }
 
         }
-        else
-        {
-            FindP = false;
-        }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * -0.5f, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -98,10 +91,6 @@ public class EnemyBot : MonoBehaviour
             }
         }
 
-        else
-        {
-            FindP = false;
-        }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * 0.5f, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -110,10 +99,6 @@ public class EnemyBot : MonoBehaviour
               
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
 
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * -0.75f, 0, DetectDistance)), out hit, DetectDistance))
@@ -124,10 +109,6 @@ public class EnemyBot : MonoBehaviour
                 FindP = true;
             }
         }
-        else
-        {
-            FindP = false;
-        }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * 0.75f, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
@@ -135,10 +116,6 @@ public class EnemyBot : MonoBehaviour
                
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * -0.25f, 0, DetectDistance)), out hit, DetectDistance))
         {
@@ -148,10 +125,6 @@ public class EnemyBot : MonoBehaviour
                 FindP = true;
             }
         }
-        else
-        {
-            FindP = false;
-        }
         if (Physics.Raycast(transform.TransformPoint(new Vector3(0, 1, 0)), transform.TransformDirection(new Vector3(Engl * 0.25f, 0, DetectDistance)), out hit, DetectDistance))
         {
             if (hit.collider.gameObject.tag == "Player")
@@ -159,10 +132,6 @@ public class EnemyBot : MonoBehaviour
                
                 FindP = true;
             }
-        }
-        else
-        {
-            FindP = false;
         }
         if (FindP == true)
             if (atract < 1)
@@ -199,8 +168,8 @@ public class EnemyBot : MonoBehaviour
     }
     public virtual void Update()
     {
-        // Assumes a Player exists; followPlayer dereferences closest with no null check.
         FindClosestEnemy();
+        dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
      
         // Attackers skip the radar because they chase unconditionally.
         if (Attaker == false)
@@ -237,7 +206,8 @@ public class EnemyBot : MonoBehaviour
 
     public  virtual void followPlayer()
     {
-        agent.destination = (closest.transform.position);
+        if (closest != null)
+            agent.destination = (closest.transform.position);
     }
 
     public virtual void Follow()

@@ -65,8 +65,7 @@ public class EnemyCanon : MonoBehaviour
     {
 
         FindClosestEnemy(); 
-        // Throws when no Player exists, because closest stays null.
-        dist = Vector3.Distance(closest.transform.position, transform.position);
+        dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 
         Debug.DrawRay(ball.transform.TransformPoint(new Vector3(0, 0, 0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), Color.red);
         RaycastHit ray = new RaycastHit();
@@ -78,6 +77,8 @@ public class EnemyCanon : MonoBehaviour
              
                 findPl = true;
             }
+            else
+                findPl = false;
 
         }
         else

@@ -116,8 +116,7 @@ public class EnemySoldat : MonoBehaviour
     bool atractB;
     /// <summary>
     /// Sweeps eight rays fanned by Engl and its -1, -0.5, -0.25, 0.25, 0.5, 0.75 and -0.75
-    /// fractions. Each ray overwrites FindP, so a miss on a later ray clears a sighting from an
-    /// earlier one; only a hit whose collider is not the player leaves FindP as it was.
+    /// fractions. FindP is true when any of them hits the player this frame.
     /// </summary>
     public virtual void Radar()
     {
@@ -127,24 +126,17 @@ public class EnemySoldat : MonoBehaviour
         // The direction vector's length exceeds DetectDistance whenever Engl is non-zero, but the
         // cast is still capped at DetectDistance, so side rays reach less far forward than the
         // centre.
+        this.FindP = false;
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
         {
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
         } 
-        else
-        {
-            this.FindP = false;
-        }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * -1, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
         {
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
-        }
-        else
-        {
-            this.FindP = false;
         }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * -0.5f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
@@ -152,19 +144,11 @@ public class EnemySoldat : MonoBehaviour
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
         }
-        else
-        {
-            this.FindP = false;
-        }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * 0.5f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
         {
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
-        }
-        else
-        {
-            this.FindP = false;
         }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * -0.75f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
@@ -176,19 +160,11 @@ public class EnemySoldat : MonoBehaviour
                 this.LookHit = false;
             }
         }
-        else
-        {
-            this.FindP = false;
-        }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * 0.75f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
         {
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
-        }
-        else
-        {
-            this.FindP = false;
         }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * -0.25f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
@@ -196,19 +172,11 @@ public class EnemySoldat : MonoBehaviour
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
         }
-        else
-        {
-            this.FindP = false;
-        }
 
         if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(this.Engl * 0.25f, 0, this.DetectDistance)), out this.hit, this.DetectDistance))
         {
             if (this.hit.collider.gameObject.tag == "Player")
                 this.FindP = true;
-        }
-        else
-        {
-            this.FindP = false;
         }
         // Alertness rises while seen and below 1: 7 per second beyond distance 8, 10 per second
         // within it, so full alert takes about 0.14 s up close or 0.1 s less often far away. It
@@ -379,8 +347,7 @@ public class EnemySoldat : MonoBehaviour
         if (this.Attacker)
         {
             this.followPlayer();
-            // Attackers run at 3x speed here, but the alive branch later sets agent.speed to
-            // speed*2, so 2x is what remains for living soldiers.
+            // Attackers run at 3x speed; the alive branch sets 2x for the others.
             this.agent.speed = this.speed * 3;
         }
 
@@ -446,6 +413,7 @@ public class EnemySoldat : MonoBehaviour
                 else
                 {
                     this.shotB = false;
+                    this.animator.SetBool("Shot", false);
                 }
 
                 // Between 10 and 30 the soldier advances; within 10 it halts only while it sees
@@ -505,9 +473,10 @@ public class EnemySoldat : MonoBehaviour
             this.Radar();
             this.LookAtPlayer();
             this.dist2 = UnityEngine.Vector3.Distance(this.StarP, this.transform.position);
-            // closest must be set here; with no "Player"-tagged object ever found this throws.
-            this.dist = UnityEngine.Vector3.Distance(this.closest.transform.position, this.transform.position);
-            this.agent.speed = this.speed * 2;
+            // With no "Player"-tagged object ever found, the player counts as out of reach.
+            this.dist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, this.transform.position);
+            if (!this.Attacker)
+                this.agent.speed = this.speed * 2;
         }
         else
         {

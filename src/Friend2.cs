@@ -65,8 +65,8 @@ public class Friend2 : MonoBehaviour
             hit = new UnityEngine.RaycastHit();
             this.FindClosestEnemy();
             this.Animations();
-            // Throws when no "Enemy"-tagged object has ever been found.
-            this.EnmDist = UnityEngine.Vector3.Distance(this.closest.transform.position, ((UnityEngine.Component)this).transform.position);
+            // With no "Enemy"-tagged object found, no enemy is in range.
+            this.EnmDist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, ((UnityEngine.Component)this).transform.position);
             UnityEngine.Debug.DrawRay(((UnityEngine.Component)this).transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), ((UnityEngine.Component)this).transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), UnityEngine.Color.red);
             if (!(this.EnmDist >= this.AtractDist))
             {

@@ -51,7 +51,7 @@ public class Friend3 : MonoBehaviour
 
 			Animations();
 
-			EnmDist = Vector3.Distance(closest.transform.position, transform.position);
+			EnmDist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 
 			Debug.DrawRay(transform.TransformPoint(new Vector3(0,1,0)), transform.TransformDirection(new Vector3(0, 0, 5)), Color.red);
 

@@ -147,11 +147,12 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void AnUnalertedBallGoesHomeAndLooksAround()
 	{
-		Put("Player", 100, 100, "Player");
+		// No player at all.
 		var ball = MakeBall(0, 0);
+		ball.closest = null;
 		Run(1);
 		ball.transform.position = new Vector3(5, 0, 0);
-		Run(20);
+		Run(10);
 		Assert.True(Vector3.Distance(ball.transform.position, new Vector3(0, 0, 0)) < 0.5f);
 		var facing = ball.transform.rotation;
 		Run(90);
@@ -173,6 +174,21 @@ public class EnemyTests : SceneTest
 		Assert.Null(GameObject.Find("Ball"));
 		Assert.Equal(5, Count("Loot"));
 		Assert.Equal(60, ScreenScript.XP);
+	}
+
+	[Fact]
+	public void EachEnemySeesThePlayerOnAnyRayOfItsSweep()
+	{
+		var soldier = MakeSoldier(0, 0);
+		var ball = MakeBall(100, 0);
+		var bot = MakeBot("Bot", 200, 0);
+		// Each player stands 12 away, 39 degrees to the left: only the wide rays of the sweep reach
+		// it, not the last ray.
+		foreach (var x in new[] { 0, 100, 200 }) PutPlayer(x - 7.5f, 9.36f);
+		Run(10);
+		Assert.True(soldier.GetComponent<Animator>().GetBool("Atract"));
+		Assert.True(ball.transform.position.x < 99.5f);
+		Assert.True(bot.transform.position.x < 199.5f);
 	}
 
 	static EnemyBot MakeBot(string name, float x, float z)
@@ -244,6 +260,11 @@ public class EnemyTests : SceneTest
 		Run(20);
 		Assert.True(cannon.ball.transform.TransformDirection(new Vector3(0, 0, 1)).x > 0.9f);
 		Assert.NotEqual(0, Count("Shot"));
+		// A wall in between hides the player, and the cannon holds its fire.
+		Put("Wall", 5, 0).AddComponent<Collider>().radius = 1;
+		var shots = Count("Shot");
+		Run(20);
+		Assert.Equal(shots, Count("Shot"));
 	}
 
 	[Fact]

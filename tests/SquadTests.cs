@@ -95,9 +95,13 @@ public class SquadTests : SceneTest
 	{
 		MakeSquad();
 		Player.AssistU = 3;
-		// They come in at the base and walk to their markers, 25 to 40 away.
-		Run(130);
 		var mates = new[] { GameObject.Find("Player1"), GameObject.Find("Player2"), GameObject.Find("Player3") };
+		// With no enemy at all, they come in at the base and walk to their markers, 25 to 40 away.
+		GameObject.Find("Enemy").tag = "Untagged";
+		mates[0].GetComponent<Friend1>().closest = mates[1].GetComponent<Friend2>().closest = mates[2].GetComponent<Friend3>().closest = null;
+		Run(130);
+		for (int i = 0; i < 3; i++)
+			Assert.True(Vector3.Distance(mates[i].transform.position, new Vector3(5 * (i + 1), 0, 0)) < 0.5f);
 		Friend1.health = Friend2.health = Friend3.health = 0;
 		// Each leaves the team 5 s after its death, is hidden and put at the base, and the team takes
 		// it back, one a frame.
