@@ -23,9 +23,9 @@ public class Building1 : MonoBehaviour
             // Once complete, the placement overlay stays hidden.
             convest.SetActiveRecursively(false);
         }
-        // While BuldTime stays true, a new coroutine starts every frame, so completion and the
-        // sound repeat.
-        if(BuildingScript.BuldTime == T){
+        // While BuldTime stays true, a new coroutine starts every frame until the building is
+        // complete; only the first completion plays the sound.
+        if(BuildingScript.BuldTime == T && !BComplit){
             StartCoroutine(BB());
         }
     }
@@ -71,7 +71,7 @@ public class Building1 : MonoBehaviour
     public IEnumerator BB ()
     {
         yield return new WaitForSeconds(0.2f);
+        if(!BComplit) GetComponent<AudioSource>().Play();
         BComplit = true;
-        GetComponent<AudioSource>().Play();
     }
 }

@@ -28,9 +28,9 @@ public class Building2 : MonoBehaviour
             convest2.SetActiveRecursively(true);
 
         }
-        // While BuldTime stays true, a new coroutine starts every frame, so the sound replays each
-        // frame.
-        if(BuildingScript.BuldTime == T){
+        // While BuldTime stays true, a new coroutine starts every frame until the building is
+        // complete; only the first completion plays the sound.
+        if(BuildingScript.BuldTime == T && !BComplit){
             StartCoroutine(BB());
         }
 
@@ -81,7 +81,7 @@ public class Building2 : MonoBehaviour
     public IEnumerator BB ()
     {
         yield return new WaitForSeconds(0.2f);
+        if(!BComplit) GetComponent<AudioSource>().Play();
         BComplit = true;
-        GetComponent<AudioSource>().Play();
     }
 }

@@ -23,8 +23,9 @@ public class Building4 : MonoBehaviour
         if(BComplit){
             convest.SetActiveRecursively(false);
         }
-        // While BuldTime stays true, a new coroutine starts every frame.
-        if(BuildingScript.BuldTime == T){
+        // While BuldTime stays true, a new coroutine starts every frame until the building is
+        // complete; only the first completion plays the sound.
+        if(BuildingScript.BuldTime == T && !BComplit){
             StartCoroutine(BB());
         }
     }
@@ -73,7 +74,7 @@ public class Building4 : MonoBehaviour
     public IEnumerator BB ()
     {
         yield return new WaitForSeconds(0.2f);
+        if(!BComplit) GetComponent<AudioSource>().Play();
         BComplit = true;
-        GetComponent<AudioSource>().Play();
     }
 }

@@ -25,8 +25,7 @@ public class MissionPosition : MonoBehaviour
 	public virtual  void  Update ()
 	{
 		FindClosestEnemy();
-		// Throws when no "Enemy" has ever been found, because closest stays null.
-		dist = Vector3.Distance( closest.transform.position, transform.position );
+		dist = closest == null ? Mathf.Infinity : Vector3.Distance( closest.transform.position, transform.position );
 		// Once Miss reaches 1 the zone stays complete and End runs every frame.
 		if ( Miss >= 1 )
 		{

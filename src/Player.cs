@@ -186,7 +186,7 @@ public class Player : MonoBehaviour
 			} else {
 				GrenadB.SetActiveRecursively(false);
 			}
-			EDist = Vector3.Distance(closest.transform.position, transform.position);
+			EDist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 			if (MeleeT < 5)
 			{
 				MeleeT += 1 * Time.deltaTime;
@@ -414,6 +414,7 @@ public class Player : MonoBehaviour
 		{
 			animator.SetBool("Melee", true);
 			lookAtEnemy();
+			MeleeT = 0;
 
 
 			yield return new WaitForSeconds (.1f);
@@ -421,7 +422,6 @@ public class Player : MonoBehaviour
 			lookAtEnemy();
 
 			animator.SetBool("Melee", false);
-			MeleeT = 0;
 
 			StartCoroutine(AddMelee());
 

@@ -68,6 +68,8 @@ public class ScreenScript : MonoBehaviour {
 	[NonSerialized]
 	public static bool XPB;
 	bool Sound;
+	bool Won;
+	bool Engaged;
 	[NonSerialized]
 	public static int XP;
 	[NonSerialized]
@@ -110,6 +112,7 @@ public class ScreenScript : MonoBehaviour {
 		XPB=true;
 		engage = false;
 		Sound=true;
+		PauseV=false;
 		AudioListener.volume = 1;
 		PauseG.SetActiveRecursively(false);
 		Lossing.SetActiveRecursively(false);
@@ -144,21 +147,22 @@ public class ScreenScript : MonoBehaviour {
 			if (Timing<=0) Lose();
 		}
 		else if (HoldPoint==false) TimingG.SetActiveRecursively(false);
-		// Lose and win start a new coroutine on every frame their condition holds, so several can
-		// be running at once.
+		// Lose starts a new coroutine on every frame its condition holds, so several can be running
+		// at once; win starts once.
 		if (DontEngage==true&&engage==true) Lose();
 		LevelUp.text ="+Level";
 		AdMoney.text = "+"+AdMon+"$";
 		AdXPRUI.text = "+"+AdXPR+"XP";
-		if (Goal==MissionGoal&&HoldPoint==false) StartCoroutine (win());
-		if (engage==true) {
-			// An alpha of 5 fades at 0.05 per second, about 80 seconds before it drops to 1 and
-			// about 100 seconds before engage clears.
+		if (Goal==MissionGoal&&HoldPoint==false&&Won==false) { Won=true; StartCoroutine (win()); }
+		if (engage==true&&Engaged==false) {
+			// A new alarm sets an alpha of 5, which fades at 0.05 per second, about 80 seconds
+			// before it drops to 1 and about 100 seconds before engage clears.
 			engageT.color = new Color (engageT.color.r,engageT.color.g,engageT.color.b,5);
 			engageT.text = "Engage";
 		}
 		if (engageT.color.a>0) engageT.color = new Color (engageT.color.r,engageT.color.g,engageT.color.b,engageT.color.a-0.05f*Time.deltaTime);
 		if (engageT.color.a<=0) engage=false;
+		Engaged=engage;
 		if (HitA>0) HitA-=0.1f*Time.deltaTime;
 		if (battery<=0) Lose();
 		Hited.color = new Color (Hited.color.r,Hited.color.g,Hited.color.b,HitA);

@@ -17,9 +17,9 @@ public class building3 : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void  Update (){
 		if (BComplit == true)  convest.SetActiveRecursively(false);
-		// While the shared building flag is set, a coroutine is started every frame, each one
-		// marking the building complete and playing its sound.
-		if (BuildingScript.BuldTime == Convert.ToBoolean(true)) StartCoroutine (BB());
+		// While the shared building flag is set, a coroutine is started every frame until the
+		// building is complete; only the first completion plays its sound.
+		if (BuildingScript.BuldTime == Convert.ToBoolean(true) && BComplit == false) StartCoroutine (BB());
 	}
 	public virtual void  R (){
 		transform.Translate(new Vector3(0.2f,0,0)); 
@@ -46,8 +46,8 @@ public class building3 : MonoBehaviour {
 	}
 	public virtual IEnumerator  BB (){
 		yield return new WaitForSeconds(0.2f);
+		if (BComplit == false) GetComponent<AudioSource>().Play ();
 		BComplit = true;
-		GetComponent<AudioSource>().Play ();
 	}
 	public virtual void  Skills (){
 		// Each call toggles the skills on or off.

@@ -67,7 +67,7 @@ public class tower : MonoBehaviour
 	public virtual void Update()
 	{
 		FindClosestEnemy();
-		dist = Vector3.Distance(closest.transform.position, transform.position);
+		dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 		Debug.DrawRay(ball.transform.TransformPoint(new Vector3(0,0,0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), Color.red);
 		RaycastHit a = new RaycastHit();
 		if (Physics.Raycast(ball.transform.TransformPoint(new Vector3(0,0,0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), out a, 20))
@@ -75,6 +75,8 @@ public class tower : MonoBehaviour
 			if (a.collider.gameObject.tag == "Enemy")
 			{
 				findPl = true;
+			} else {
+				findPl = false;
 			}
 		} else {
 			findPl = false;
@@ -92,7 +94,7 @@ public class tower : MonoBehaviour
 		{
 			convest.SetActiveRecursively(false);
 		}
-		if (BuildingScript.BuldTime == true)
+		if (BuildingScript.BuldTime == true && !BComplit)
 		{
 			StartCoroutine(BB());
 		}

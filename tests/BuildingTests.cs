@@ -76,11 +76,11 @@ public class BuildingTests : SceneTest
 	static void CheckPlaced<T>() where T : MonoBehaviour, new()
 	{
 		Scene.Clear();
-		// The tower aims at enemies every frame.
-		Put("Enemy", 100, 100, "Enemy");
 		var o = new GameObject("Placed");
 		o.AddComponent<AudioSource>();
 		var building = Scene.Fill(o.AddComponent<T>());
+		// The tower aims at enemies every frame; with none about, it is built all the same.
+		if (building is tower aiming) aiming.closest = null;
 		Run(1);
 		o.SendMessage("R");
 		Assert.Equal(0.2f, o.transform.position.x, 0.001f);

@@ -25,6 +25,12 @@ public class MissionTests : SceneTest
 		Player.@event = 1;
 		Run(1);
 		Assert.True(!hud.MoveB.activeSelf && hud.AttkB.activeSelf);
+		// An alarm shows and clears after its text has faded, 100 s on.
+		ScreenScript.engage = true;
+		Run(1);
+		Assert.Equal("Engage", hud.engageT.text);
+		Run(1010);
+		Assert.False(ScreenScript.engage);
 	}
 
 	[Fact]
@@ -46,6 +52,11 @@ public class MissionTests : SceneTest
 		Assert.Equal(300 + ScreenScript.AdXPR, PlayerPrefs.GetInt("XP"));
 		Assert.Equal(5, PlayerPrefs.GetInt("Point2"));
 		Assert.True(Player.Saving);
+		// Pausing and resuming on the victory screen pays nothing more.
+		hud.Pause();
+		hud.Pause();
+		Run(15);
+		Assert.Equal(40 + ScreenScript.AdMon, PlayerPrefs.GetInt("Money"));
 	}
 
 	[Theory]

@@ -133,18 +133,22 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void AKickHitsAnEnemyOnlyWithinTwo()
+	public void AKickHitsAnEnemyOnlyWithinTwoOncePerAttack()
 	{
 		var player = MakePlayer();
 		player.MeleeG = Prefab("Kick", "Kick");
-		var enemy = Put("Near", 0, 3, "Enemy");
+		// With no enemy at all, the kick still recharges.
+		GameObject.Find("Enemy").tag = "Untagged";
+		player.closest = null;
 		ScreenScript.XP = 2000;
 		player.Upkick();
 		Run(60);
+		var enemy = Put("Near", 0, 3, "Enemy");
+		Run(5);
 		Assert.Equal(0, Count("Kick"));
 		enemy.transform.position = new Vector3(0, 0, 1.5f);
 		Run(5);
-		Assert.NotEqual(0, Count("Kick"));
+		Assert.Equal(1, Count("Kick"));
 	}
 
 	[Fact]

@@ -148,12 +148,16 @@ public class WorldTests : SceneTest
 	{
 		ScreenScript.Goal = 0;
 		var zone = MakeZone();
-		var enemy = Put("Enemy", 15, 0, "Enemy");
 		var player = Put("Player", 0, 0, "Player");
+		// With no enemy at all, it fills.
+		zone.closest = null;
 		Stay(zone, player, 20);
-		Assert.Equal(0, zone.Fill.fillAmount);
+		Assert.Equal(0.2f, zone.Fill.fillAmount, 0.02f);
+		var enemy = Put("Enemy", 15, 0, "Enemy");
+		Stay(zone, player, 20);
+		Assert.Equal(0.2f, zone.Fill.fillAmount, 0.02f);
 		enemy.transform.position = new Vector3(25, 0, 0);
-		Stay(zone, player, 50);
+		Stay(zone, player, 30);
 		Assert.Equal(0.5f, zone.Fill.fillAmount, 0.02f);
 		Stay(zone, player, 55);
 		Assert.True(zone.Complet.activeSelf && !zone.Complet2.activeSelf);
