@@ -530,8 +530,8 @@ public class EnemySoldat : MonoBehaviour
             this.Health -= 20;
             this.StartCoroutine(this.isHit());
             ScreenScript.engage = true;
-            // Unlike the Ammo case, closest is not null-checked here.
-            ScreenScript.EngagePos = this.closest.transform.position;
+            if (this.closest != null)
+                ScreenScript.EngagePos = this.closest.transform.position;
         }
 
         if (obj.gameObject.tag == "Ammo")
@@ -554,7 +554,8 @@ public class EnemySoldat : MonoBehaviour
     {
         
         ScreenScript.engage = true;
-        ScreenScript.EngagePos = this.closest.transform.position;
+        if (this.closest != null)
+            ScreenScript.EngagePos = this.closest.transform.position;
         this.animator.SetBool("isHit", true);
         yield return new UnityEngine.WaitForSeconds(0.1F);
         this.animator.SetBool("isHit", false);

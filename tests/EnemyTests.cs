@@ -71,12 +71,14 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void ABulletTakesOneFromASoldierAndAnExplosionKillsIt()
 	{
-		Put("Player", 100, 100, "Player");
+		// No player at all.
 		var soldier = MakeSoldier(0, 0);
+		soldier.closest = null;
 		// Health 1 to 5.
 		soldier.power = -5;
 		Run(1);
 		Contact(soldier, "OnCollisionEnter", Put("Bullet", 0, 0, "Ammo"));
+		Assert.True(soldier.GetComponent<Animator>().GetBool("isHit"));
 		Run(1);
 		Assert.False(soldier.GetComponent<Animator>().GetBool("isDead"));
 		for (int i = 0; i < 4; i++) Contact(soldier, "OnCollisionEnter", Put("Bullet", 0, 0, "Ammo"));
