@@ -55,7 +55,7 @@ public class BuildingScript : MonoBehaviour
         GetComponent<AudioSource>().Play();
         // Building 1 costs 15 energy and 10 metal; the checks against zero always pass.
         if(metal >= 10 && energy >= 15 && wood >= 0 && plastic >= 0){
-            GameObject Build = (GameObject)Instantiate(Building1,BuildP.transform.position,BuildP.transform.rotation);
+            Instantiate(Building1,BuildP.transform.position,BuildP.transform.rotation);
             // A successful build leaves build mode and clears BuldTime.
             ScreenScript.OnBuild = false;
             BuldTime = false;
@@ -71,7 +71,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 95 && wood >= 0 && plastic >= 80){
-            GameObject Build = (GameObject)Instantiate(Building2,BuildP.transform.position,BuildP.transform.rotation);
+            Instantiate(Building2,BuildP.transform.position,BuildP.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -87,7 +87,7 @@ public class BuildingScript : MonoBehaviour
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 30 && wood >= 10 && plastic >= 0){
             // Position comes from BuildP and rotation from BuildP2.
-            GameObject Build = (GameObject)Instantiate(Building3,BuildP.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building3,BuildP.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -102,7 +102,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 50 && wood >= 20 && plastic >= 0){
-            GameObject Build = (GameObject)Instantiate(Building4,BuildP.transform.position,BuildP.transform.rotation);
+            Instantiate(Building4,BuildP.transform.position,BuildP.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -118,7 +118,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 10 && energy >= 10 && wood >= 0 && plastic >= 0){
-            GameObject Build = (GameObject)Instantiate(Building5,BuildP.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building5,BuildP.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -133,7 +133,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 15 && wood >= 0 && plastic >= 10){
-            GameObject Build = (GameObject)Instantiate(Building6,BuildP2.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building6,BuildP2.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -148,7 +148,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 10 && wood >= 0 && plastic >= 10){
-            GameObject Build = (GameObject)Instantiate(Building7,BuildP2.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building7,BuildP2.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -163,7 +163,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 0 && energy >= 15 && wood >= 0 && plastic >= 40){
-            GameObject Build = (GameObject)Instantiate(Building8,BuildP2.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building8,BuildP2.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -180,7 +180,7 @@ public class BuildingScript : MonoBehaviour
         if(metal >= 0 && energy >= 60 && wood >= 0 && plastic >= 50){
             // Spawns one unit ahead along BuildP2's forward axis, so this building sits in front
             // of the marker.
-            GameObject Build = (GameObject)Instantiate(Building9,BuildP2.transform.TransformPoint(new Vector3(0,0,1)),BuildP2.transform.rotation);
+            Instantiate(Building9,BuildP2.transform.TransformPoint(new Vector3(0,0,1)),BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -195,7 +195,7 @@ public class BuildingScript : MonoBehaviour
     {
         GetComponent<AudioSource>().Play();
         if(metal >= 20 && energy >= 20 && wood >= 0 && plastic >= 0){
-            GameObject Build = (GameObject)Instantiate(Building10,BuildP.transform.position,BuildP.transform.rotation);
+            Instantiate(Building10,BuildP.transform.position,BuildP.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 
@@ -210,7 +210,7 @@ public class BuildingScript : MonoBehaviour
         GetComponent<AudioSource>().Play();
         // Building 11 is the costliest: 65 energy and 85 metal.
         if(metal >= 85 && energy >= 65 && wood >= 0 && plastic >= 0){
-            GameObject Build = (GameObject)Instantiate(Building11,BuildP2.transform.position,BuildP2.transform.rotation);
+            Instantiate(Building11,BuildP2.transform.position,BuildP2.transform.rotation);
             ScreenScript.OnBuild = false;
             BuldTime = false;
 

@@ -298,7 +298,7 @@ public class EnemyBall : MonoBehaviour
             // Adding runs before Destroy so the loot spawns at the ball's final position.
             Adding();
             this.gameObject.tag = "Untagged";
-            GameObject Exp1 = (GameObject)Instantiate(ExpPc, transform.position, transform.rotation);
+            Instantiate(ExpPc, transform.position, transform.rotation);
             // A kill grants 60 XP and raises XPB, presumably for the screen script to react.
             ScreenScript.XP += 60;
             ScreenScript.XPB = true;
@@ -334,7 +334,7 @@ public class EnemyBall : MonoBehaviour
         // cannot fire.
         if (shotB == true && GunTime > 9.5 - shotN)
         {
-            GameObject shoting = (GameObject)Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
+            Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
         }
     }
 
@@ -343,11 +343,11 @@ public class EnemyBall : MonoBehaviour
         // The Add flag makes the loot spawn once even if Adding is called again.
         if (Add == false)
         {
-            GameObject Exp2 = (GameObject)Instantiate(Energy, transform.position, Gun.transform.rotation);
-            GameObject Exp3 = (GameObject)Instantiate(Energy, transform.position, Gun.transform.rotation);
-            GameObject Exp5 = (GameObject)Instantiate(Energy, transform.position, Gun.transform.rotation);
-            GameObject Exp6 = (GameObject)Instantiate(Plastic, transform.position, Gun.transform.rotation);
-            GameObject Exp7 = (GameObject)Instantiate(Plastic, transform.position, Gun.transform.rotation);
+            Instantiate(Energy, transform.position, Gun.transform.rotation);
+            Instantiate(Energy, transform.position, Gun.transform.rotation);
+            Instantiate(Energy, transform.position, Gun.transform.rotation);
+            Instantiate(Plastic, transform.position, Gun.transform.rotation);
+            Instantiate(Plastic, transform.position, Gun.transform.rotation);
         }
         Add = true;
     }

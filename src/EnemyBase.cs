@@ -33,6 +33,6 @@ public class EnemyBase : MonoBehaviour
 
     public void AddSoldat ()
     {
-        GameObject Enemy = (GameObject)Instantiate(Soldat,transform.position,transform.rotation);
+        Instantiate(Soldat,transform.position,transform.rotation);
     }
 }

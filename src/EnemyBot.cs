@@ -194,8 +194,8 @@ public class EnemyBot : MonoBehaviour
 
         if (Health <= 0)
         {
-            GameObject Exp1 = (GameObject)Instantiate(ExpPc, transform.position, transform.rotation);
-            GameObject Exp3 = (GameObject)Instantiate(Exp, transform.position, transform.rotation);
+            Instantiate(ExpPc, transform.position, transform.rotation);
+            Instantiate(Exp, transform.position, transform.rotation);
             // This death path grants 20 XP; a collision with the player destroys the bot without
             // XP.
             ScreenScript.XP += 20;
@@ -231,8 +231,8 @@ public class EnemyBot : MonoBehaviour
         // Touching the player explodes the bot immediately.
         if (obj.gameObject.tag == ("Player"))
         {
-            GameObject Exp1 = (GameObject)Instantiate(ExpPc, transform.position, transform.rotation);
-            GameObject Exp3 = (GameObject)Instantiate(Exp, transform.position, transform.rotation);
+            Instantiate(ExpPc, transform.position, transform.rotation);
+            Instantiate(Exp, transform.position, transform.rotation);
             Destroy(this.gameObject);
         }
     }

@@ -50,7 +50,7 @@ public class EnemyCanon : MonoBehaviour
         // This window is at most a frame or two wide, so the firing rate depends on frame timing.
         if (shotB == true && GunTime > 19.5)
         {
-            GameObject shoting = (GameObject)Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
+            Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
         }
     }
 

@@ -588,8 +588,7 @@ public class EnemySoldat : MonoBehaviour
         if (this.shotB && !(this.GunTime <= 14.5F - this.GunShut))
         {
             this.animator.SetBool("Shot", true);
-            GameObject shot;
-            shot = (GameObject)UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
+            UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
         }
     }
 
@@ -611,21 +610,17 @@ public class EnemySoldat : MonoBehaviour
             RandAdd = UnityEngine.Random.Range(0, 3);
             if (RandAdd == 0)
             {
-                GameObject plas;
-                plas = (GameObject)UnityEngine.Object.Instantiate(Plastic, this.transform.position, this.Gun.transform.rotation);
+                UnityEngine.Object.Instantiate(Plastic, this.transform.position, this.Gun.transform.rotation);
             }
             if (RandAdd == 1)
             {
-                GameObject Mon;
-                Mon = (GameObject)UnityEngine.Object.Instantiate(MoneyGM, this.transform.position, this.Gun.transform.rotation);
+                UnityEngine.Object.Instantiate(MoneyGM, this.transform.position, this.Gun.transform.rotation);
             }
 
             if (RandAdd == 2)
             {
-                GameObject plas;
-                plas = (GameObject)UnityEngine.Object.Instantiate(Plastic, this.transform.position, this.Gun.transform.rotation);
-                GameObject Mon;
-                Mon = (GameObject)UnityEngine.Object.Instantiate(MoneyGM, this.transform.position, this.Gun.transform.rotation);
+                UnityEngine.Object.Instantiate(Plastic, this.transform.position, this.Gun.transform.rotation);
+                UnityEngine.Object.Instantiate(MoneyGM, this.transform.position, this.Gun.transform.rotation);
             }
 
 

@@ -224,8 +224,7 @@ public class Friend1 : MonoBehaviour
                 {
                     ScreenScript.battery -= ((0.5f * UnityEngine.Time.deltaTime) / 100);
                     this.animator.SetBool("Shot", true);
-                    GameObject shot;
-                    shot = (GameObject)UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
+                    UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
                 }
             }
         }

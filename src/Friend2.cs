@@ -217,8 +217,7 @@ public class Friend2 : MonoBehaviour
                 {
                     ScreenScript.battery -= ((0.5f * UnityEngine.Time.deltaTime) / 100);
                     this.animator.SetBool("Shot", true);
-                    GameObject shot;
-                    shot = (GameObject)UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
+                    UnityEngine.Object.Instantiate(this.theShot, this.Gun.transform.position, this.Gun.transform.rotation);
                 }
             }
         }

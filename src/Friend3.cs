@@ -216,7 +216,7 @@ public class Friend3 : MonoBehaviour
 
 					animator.SetBool("Shot", true);
 
-					GameObject a = (GameObject) Instantiate (theShot, Gun.transform.position, Gun.transform.rotation);
+					Instantiate (theShot, Gun.transform.position, Gun.transform.rotation);
 				}
 			}
 		}

@@ -94,7 +94,7 @@ public class MissionPosition : MonoBehaviour
 		// audioa makes the completion object spawn only once.
 		if ( !audioa )
 		{
-			GameObject instance = (GameObject)UnityEngine.Object.Instantiate( MoveA1,transform.position,transform.rotation);
+			UnityEngine.Object.Instantiate( MoveA1,transform.position,transform.rotation);
 			audioa = true;
 		}
 		timer += 1 * Time.deltaTime;

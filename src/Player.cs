@@ -284,7 +284,7 @@ public class Player : MonoBehaviour
 
 			if (GunTime > 3 - ShotNU)
 			{
-				GameObject a = (GameObject) Instantiate (theShot, Gun.transform.position, Gun.transform.rotation);
+				Instantiate (theShot, Gun.transform.position, Gun.transform.rotation);
 
 				HideTime = HidingU;
 			}
@@ -402,7 +402,7 @@ public class Player : MonoBehaviour
 
 				yield return new WaitForSeconds (.2f);
 
-				GameObject Grenada = (GameObject) Instantiate (GrenadG, GrenadP.transform.position, GrenadP.transform.rotation);
+				Instantiate (GrenadG, GrenadP.transform.position, GrenadP.transform.rotation);
 				HideTime = HidingU;
 			}
 		}
@@ -431,7 +431,7 @@ public class Player : MonoBehaviour
 
 	public virtual IEnumerator AddMelee ()
 	{
-		GameObject Melee1 = (GameObject) Instantiate (MeleeG, GrenadP.transform.position, MeleeP.transform.rotation);
+		Instantiate (MeleeG, GrenadP.transform.position, MeleeP.transform.rotation);
 		yield return new WaitForSeconds(1);
 	}		
 	public virtual GameObject FindClosestEnemy ()

@@ -70,42 +70,42 @@ public class ResourceBuilder : MonoBehaviour {
 			if (E==1) { //en
 				// Offsets use integer Random.Range, so x and y are -10..9 and the integer division
 				// /10 makes the third axis 0 or 1, e.g. 15/10 = 1.
-				GameObject ob = Instantiate (Energy, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10),Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Energy, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10),Random.Range(0,20)/10), transform.rotation);
 			}
 			if (E==2) {
-				GameObject ob = Instantiate (Energy2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Energy2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
 			}
 			if (E==3) {
-				GameObject ob = Instantiate (Energy3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Energy3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
 			}
 			if (E==4) { //Pl
 				// Random.Range(0,0) returns 0, so plastic and wood always spawn at zero offset on
 				// the third axis.
-				GameObject ob = Instantiate (Plastic, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Plastic, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==5) {
-				GameObject ob = Instantiate (Plastic2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Plastic2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==6) {
-				GameObject ob = Instantiate (Plastic3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Plastic3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==7) { //wood
-				GameObject ob = Instantiate (Wood, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Wood, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==8) {
-				GameObject ob = Instantiate (Wood2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Wood2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==9) {
-				GameObject ob = Instantiate (Wood3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
+				Instantiate (Wood3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,0)/10), transform.rotation);
 			}
 			if (E==10) { //Metal
-				GameObject ob = Instantiate (Metal, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Metal, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
 			}
 			if (E==11) {
-				GameObject ob = Instantiate (Metal2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Metal2, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
 			}
 			if (E==12) {
-				GameObject ob = Instantiate (Metal3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
+				Instantiate (Metal3, transform.TransformPoint (Random.Range(-10,10), Random.Range(-10,10), Random.Range(0,20)/10), transform.rotation);
 			}
 			timer=0;
 			Add=false;

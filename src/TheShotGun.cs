@@ -25,16 +25,16 @@ public class TheShotGun : MonoBehaviour {
 		if (obj.gameObject.tag=="Ammo") return;
 		// Hitting a holder tagged with a resource spawns that resource at the impact point.
 		if (obj.gameObject.tag=="Plastic") {
-			GameObject ob = Instantiate (Plastic, transform.position, transform.rotation);
+			Instantiate (Plastic, transform.position, transform.rotation);
 		}
 		if (obj.gameObject.tag=="Wood") {
-			GameObject ob = Instantiate (Wood, transform.position, transform.rotation);
+			Instantiate (Wood, transform.position, transform.rotation);
 		}
 		if (obj.gameObject.tag=="Metal") {
-			GameObject ob = Instantiate (Metal, transform.position, transform.rotation);
+			Instantiate (Metal, transform.position, transform.rotation);
 		}
 		if (obj.gameObject.tag=="Energy") {
-			GameObject ob = Instantiate (Energy, transform.position, transform.rotation);
+			Instantiate (Energy, transform.position, transform.rotation);
 		}
 		// The short delay lets the pellet exist briefly after impact.
 		Destroy (gameObject, 0.1f);

@@ -30,8 +30,8 @@ public class grenada : MonoBehaviour
 	{
 		// Each coroutine explodes after two seconds unless a collision destroys the object first.
 		yield return new WaitForSeconds( ( float)2);
-		GameObject instance2 = (GameObject)UnityEngine.Object.Instantiate( Exp,transform.position,transform.rotation);
-		GameObject instance = (GameObject)UnityEngine.Object.Instantiate( ExpPc,transform.position,transform.rotation);
+		UnityEngine.Object.Instantiate( Exp,transform.position,transform.rotation);
+		UnityEngine.Object.Instantiate( ExpPc,transform.position,transform.rotation);
 		UnityEngine.Object.Destroy( gameObject );
 	}
 	public virtual  void  OnCollisionEnter ( Collision Obj )
@@ -41,8 +41,8 @@ public class grenada : MonoBehaviour
 		{
 			return;
 		}
-		GameObject instance = (GameObject)UnityEngine.Object.Instantiate( Exp,transform.position,transform.rotation);
-		GameObject instance0 = (GameObject)UnityEngine.Object.Instantiate( ExpPc,transform.position,transform.rotation);
+		UnityEngine.Object.Instantiate( Exp,transform.position,transform.rotation);
+		UnityEngine.Object.Instantiate( ExpPc,transform.position,transform.rotation);
 		UnityEngine.Object.Destroy( gameObject );
 	}
 	public virtual  void  Main ()

@@ -13,7 +13,7 @@ public class soldatBurner : MonoBehaviour
 		if ( GameObject.Find( "Player4" ) == null && Input.GetKey( "a" ) )
 		{
 			// Instantiates one copy per frame while the condition holds.
-			GameObject instance = (GameObject)UnityEngine.Object.Instantiate( theprefab,transform.position,transform.rotation);
+			UnityEngine.Object.Instantiate( theprefab,transform.position,transform.rotation);
 		}
 	}
 	public virtual  void  Main ()

@@ -53,7 +53,7 @@ public class tower : MonoBehaviour
 		{
 			if (GunTime > 9.5f)
 			{
-				GameObject a = (GameObject) Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
+				Instantiate(theShot, Gun.transform.position, Gun.transform.rotation);
 			}
 		}
 	}
