@@ -18,14 +18,13 @@ public class Building1 : MonoBehaviour
     // Update is called once per frame
     public void Update ()
     {
-        bool T = true;
         if(BComplit){
             // Once complete, the placement overlay stays hidden.
             convest.SetActiveRecursively(false);
         }
         // While BuldTime stays true, a new coroutine starts every frame until the building is
         // complete; only the first completion plays the sound.
-        if(BuildingScript.BuldTime == T && !BComplit){
+        if(BuildingScript.BuldTime && !BComplit){
             StartCoroutine(BB());
         }
     }

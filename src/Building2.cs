@@ -21,7 +21,6 @@ public class Building2 : MonoBehaviour
     // Update is called once per frame
     public void Update ()
     {
-        bool T = true;
         if(BComplit){
             convest.SetActiveRecursively(false);
             convest1.SetActiveRecursively(true);
@@ -30,7 +29,7 @@ public class Building2 : MonoBehaviour
         }
         // While BuldTime stays true, a new coroutine starts every frame until the building is
         // complete; only the first completion plays the sound.
-        if(BuildingScript.BuldTime == T && !BComplit){
+        if(BuildingScript.BuldTime && !BComplit){
             StartCoroutine(BB());
         }
 

@@ -19,13 +19,12 @@ public class Building4 : MonoBehaviour
     // Update is called once per frame
     public void Update ()
     {
-        bool T = true;
         if(BComplit){
             convest.SetActiveRecursively(false);
         }
         // While BuldTime stays true, a new coroutine starts every frame until the building is
         // complete; only the first completion plays the sound.
-        if(BuildingScript.BuldTime == T && !BComplit){
+        if(BuildingScript.BuldTime && !BComplit){
             StartCoroutine(BB());
         }
     }

@@ -29,7 +29,6 @@ public class BuildingScript : MonoBehaviour
 
     public void Start ()
     {
-        AudioSource Ao = GetComponent<AudioSource>();
 
     }
 

@@ -19,7 +19,7 @@ public class building3 : MonoBehaviour {
 		if (BComplit == true)  convest.SetActiveRecursively(false);
 		// While the shared building flag is set, a coroutine is started every frame until the
 		// building is complete; only the first completion plays its sound.
-		if (BuildingScript.BuldTime == Convert.ToBoolean(true) && BComplit == false) StartCoroutine (BB());
+		if (BuildingScript.BuldTime == true && BComplit == false) StartCoroutine (BB());
 	}
 	public virtual void  R (){
 		transform.Translate(new Vector3(0.2f,0,0)); 
