@@ -35,8 +35,8 @@ public class EnemySoldat : MonoBehaviour
         this.followTop = UnityEngine.Random.Range(10, 20);
         // Float overload includes both ends: with power 2, Health falls in 8..12.
         this.Health = UnityEngine.Random.Range(this.power + 6, this.power + 10);
-        this.agent = (UnityEngine.NavMeshAgent)this.GetComponent(typeof(UnityEngine.NavMeshAgent));
-        this.animator = (UnityEngine.Animator)this.GetComponent(typeof(UnityEngine.Animator));
+        this.agent = this.GetComponent<UnityEngine.NavMeshAgent>();
+        this.animator = this.GetComponent<UnityEngine.Animator>();
         // Integer range 0..2 yields only 0 or 1 for the animator's variant pick.
         this.animator.SetInteger("Rand", UnityEngine.Random.Range(0, 2));
         // Idle wait before a turn animation, 6..10 seconds, reused by the timer in Update.
@@ -44,7 +44,7 @@ public class EnemySoldat : MonoBehaviour
     }
 
     float speed;
-    private new UnityEngine.Animator animator;
+    private UnityEngine.Animator animator;
     float curDistance;
     public GameObject closest;
 

@@ -27,10 +27,10 @@ public class Friend1 : MonoBehaviour
         Friend1.health = 20;
         // Name must have at least six characters followed by an integer; the number selects the
         // "target" marker to follow. Otherwise Substring or int.Parse throws.
-        this.str = ((UnityEngine.Component)this).gameObject.name.Substring(6);
+        this.str = this.gameObject.name.Substring(6);
         Friend1.Player = int.Parse(this.str);
-        this.agent = ((UnityEngine.NavMeshAgent)this.GetComponent(typeof(UnityEngine.NavMeshAgent)));
-        this.animator = ((UnityEngine.Animator)this.GetComponent(typeof(UnityEngine.Animator)));
+        this.agent = this.GetComponent<UnityEngine.NavMeshAgent>();
+        this.animator = this.GetComponent<UnityEngine.Animator>();
         this.Go = true;
         this.target = UnityEngine.GameObject.Find("target" + Friend1.Player);
         // Friend1.health is reset to 20 by each instance's Start, since it is static.
@@ -68,17 +68,17 @@ public class Friend1 : MonoBehaviour
             this.FindClosestEnemy();
             this.Animations();
             // With no "Enemy"-tagged object found, no enemy is in range.
-            this.EnmDist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, ((UnityEngine.Component)this).transform.position);
-            UnityEngine.Debug.DrawRay(((UnityEngine.Component)this).transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), ((UnityEngine.Component)this).transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), UnityEngine.Color.red);
+            this.EnmDist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, this.transform.position);
+            UnityEngine.Debug.DrawRay(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), UnityEngine.Color.red);
             if (!(this.EnmDist >= this.AtractDist))
             {
                 this.followEnemy();
                 if (!(this.EnmDist >= this.AtractDist / 2))
                 {
                     this.lookAtEnemy();
-                    if (UnityEngine.Physics.Raycast(((UnityEngine.Component)this).transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), ((UnityEngine.Component)this).transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), out hit, 5))
+                    if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), out hit, 5))
                     {
-                        if ((((UnityEngine.Component)hit.collider).gameObject.tag == "Enemy") && !(this.EnmDist >= this.AtractDist / 2))
+                        if ((hit.collider.gameObject.tag == "Enemy") && !(this.EnmDist >= this.AtractDist / 2))
                         {
                             this.lookAtEnemy();
                             Friend1.speed = 0;
@@ -112,7 +112,7 @@ public class Friend1 : MonoBehaviour
             Friend1.speed = 0;
             this.animator.SetBool("IsDead", true);
             this.StartCoroutine(this.EndIt());
-            ((UnityEngine.Component)this).gameObject.tag = "Untagged";
+            this.gameObject.tag = "Untagged";
             this.StartCoroutine(this.DestR());
         }
     }
@@ -120,14 +120,14 @@ public class Friend1 : MonoBehaviour
     public virtual System.Collections.IEnumerator DestR()
     {
         yield return new UnityEngine.WaitForSeconds(6);
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        this.gameObject.SetActiveRecursively(false);
     }
 
     public virtual void followPlayer()
     {
         if (Friend1.health > 0)
         {
-            this.agent.destination = ((UnityEngine.Component)this.target.transform).transform.position;
+            this.agent.destination = this.target.transform.position;
         }
     }
 
@@ -135,7 +135,7 @@ public class Friend1 : MonoBehaviour
     {
         if (Friend1.health > 0)
         {
-            this.agent.destination = ((UnityEngine.Component)this.closest.transform).transform.position;
+            this.agent.destination = this.closest.transform.position;
         }
     }
 
@@ -148,7 +148,7 @@ public class Friend1 : MonoBehaviour
     {
         if (this.Go && Friend1.health > 0)
         {
-            this.dist = UnityEngine.Vector3.Distance(this.target.transform.position, ((UnityEngine.Component)this).transform.position);
+            this.dist = UnityEngine.Vector3.Distance(this.target.transform.position, this.transform.position);
             this.animator.SetFloat("Speed", Friend1.speed);
             // Step size is per frame, not per second, so acceleration depends on frame rate.
             if (!(this.dist <= 20) && !(Friend1.speed >= 1))
@@ -234,8 +234,8 @@ public class Friend1 : MonoBehaviour
     {
         if (Friend1.health > 0)
         {
-            UnityEngine.Quaternion rotation = UnityEngine.Quaternion.LookRotation(((UnityEngine.Component)this.closest.transform).transform.position - ((UnityEngine.Component)this).transform.position);
-            ((UnityEngine.Component)this).transform.rotation = UnityEngine.Quaternion.Slerp(((UnityEngine.Component)this).transform.rotation, rotation, UnityEngine.Time.deltaTime * 10);
+            UnityEngine.Quaternion rotation = UnityEngine.Quaternion.LookRotation(this.closest.transform.position - this.transform.position);
+            this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, rotation, UnityEngine.Time.deltaTime * 10);
         }
     }
 
@@ -248,14 +248,14 @@ public class Friend1 : MonoBehaviour
         UnityEngine.GameObject[] gos = null;
         gos = UnityEngine.GameObject.FindGameObjectsWithTag("Enemy");
         float distance = Single.PositiveInfinity;
-        UnityEngine.Vector3 position = ((UnityEngine.Component)this).transform.position;
+        UnityEngine.Vector3 position = this.transform.position;
         UnityEngine.GameObject go;
         UnityEngine.Vector3 diff;
         UnityEngine.GameObject[] tmp_0 = gos;
         for (int tmp_1 = 0; tmp_1 < tmp_0.Length; ++tmp_1)
         {
             go = tmp_0[tmp_1];
-            diff = ((UnityEngine.Component)go.transform).transform.position - position;
+            diff = go.transform.position - position;
             this.curDistance = diff.sqrMagnitude;
             if (!(this.curDistance >= distance))
             {

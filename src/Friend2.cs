@@ -27,10 +27,10 @@ public class Friend2 : MonoBehaviour
         Friend2.health = 20;
         // Name must have at least six characters followed by an integer; it picks the "target"
         // marker this one follows.
-        this.str = ((UnityEngine.Component)this).gameObject.name.Substring(6);
+        this.str = this.gameObject.name.Substring(6);
         Friend2.Player = int.Parse(this.str);
-        this.agent = ((UnityEngine.NavMeshAgent)this.GetComponent(typeof(UnityEngine.NavMeshAgent)));
-        this.animator = ((UnityEngine.Animator)this.GetComponent(typeof(UnityEngine.Animator)));
+        this.agent = this.GetComponent<UnityEngine.NavMeshAgent>();
+        this.animator = this.GetComponent<UnityEngine.Animator>();
         this.Go = true;
         this.target = UnityEngine.GameObject.Find("target" + Friend2.Player);
         this.ShotP = UnityEngine.GameObject.Find("ShotPn0");
@@ -66,17 +66,17 @@ public class Friend2 : MonoBehaviour
             this.FindClosestEnemy();
             this.Animations();
             // With no "Enemy"-tagged object found, no enemy is in range.
-            this.EnmDist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, ((UnityEngine.Component)this).transform.position);
-            UnityEngine.Debug.DrawRay(((UnityEngine.Component)this).transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), ((UnityEngine.Component)this).transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), UnityEngine.Color.red);
+            this.EnmDist = this.closest == null ? Single.PositiveInfinity : UnityEngine.Vector3.Distance(this.closest.transform.position, this.transform.position);
+            UnityEngine.Debug.DrawRay(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), UnityEngine.Color.red);
             if (!(this.EnmDist >= this.AtractDist))
             {
                 this.followEnemy();
                 if (!(this.EnmDist >= this.AtractDist / 2))
                 {
                     this.lookAtEnemy();
-                    if (UnityEngine.Physics.Raycast(((UnityEngine.Component)this).transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), ((UnityEngine.Component)this).transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), out hit, 5))
+                    if (UnityEngine.Physics.Raycast(this.transform.TransformPoint(new UnityEngine.Vector3(0, 1, 0)), this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, 5)), out hit, 5))
                     {
-                        if ((((UnityEngine.Component)hit.collider).gameObject.tag == "Enemy") && !(this.EnmDist >= this.AtractDist / 2))
+                        if ((hit.collider.gameObject.tag == "Enemy") && !(this.EnmDist >= this.AtractDist / 2))
                         {
                             this.lookAtEnemy();
                             Friend2.speed = 0;
@@ -108,7 +108,7 @@ public class Friend2 : MonoBehaviour
             Friend2.speed = 0;
             this.animator.SetBool("IsDead", true);
             this.StartCoroutine(this.EndIt());
-            ((UnityEngine.Component)this).gameObject.tag = "Untagged";
+            this.gameObject.tag = "Untagged";
             this.StartCoroutine(this.DestR());
         }
     }
@@ -116,14 +116,14 @@ public class Friend2 : MonoBehaviour
     public virtual System.Collections.IEnumerator DestR()
     {
         yield return new UnityEngine.WaitForSeconds(6);
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        this.gameObject.SetActiveRecursively(false);
     }
 
     public virtual void followPlayer()
     {
         if (Friend2.health > 0)
         {
-            this.agent.destination = ((UnityEngine.Component)this.target.transform).transform.position;
+            this.agent.destination = this.target.transform.position;
         }
     }
 
@@ -131,7 +131,7 @@ public class Friend2 : MonoBehaviour
     {
         if (Friend2.health > 0)
         {
-            this.agent.destination = ((UnityEngine.Component)this.closest.transform).transform.position;
+            this.agent.destination = this.closest.transform.position;
         }
     }
 
@@ -143,7 +143,7 @@ public class Friend2 : MonoBehaviour
     {
         if (this.Go && Friend2.health > 0)
         {
-            this.dist = UnityEngine.Vector3.Distance(this.target.transform.position, ((UnityEngine.Component)this).transform.position);
+            this.dist = UnityEngine.Vector3.Distance(this.target.transform.position, this.transform.position);
             this.animator.SetFloat("Speed", Friend2.speed);
             if (!(this.dist <= 20) && !(Friend2.speed >= 1))
             {
@@ -227,8 +227,8 @@ public class Friend2 : MonoBehaviour
     {
         if (Friend2.health > 0)
         {
-            UnityEngine.Quaternion rotation = UnityEngine.Quaternion.LookRotation(((UnityEngine.Component)this.closest.transform).transform.position - ((UnityEngine.Component)this).transform.position);
-            ((UnityEngine.Component)this).transform.rotation = UnityEngine.Quaternion.Slerp(((UnityEngine.Component)this).transform.rotation, rotation, UnityEngine.Time.deltaTime * 10);
+            UnityEngine.Quaternion rotation = UnityEngine.Quaternion.LookRotation(this.closest.transform.position - this.transform.position);
+            this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, rotation, UnityEngine.Time.deltaTime * 10);
         }
     }
 
@@ -237,14 +237,14 @@ public class Friend2 : MonoBehaviour
         UnityEngine.GameObject[] gos = null;
         gos = UnityEngine.GameObject.FindGameObjectsWithTag("Enemy");
         float distance = Single.PositiveInfinity;
-        UnityEngine.Vector3 position = ((UnityEngine.Component)this).transform.position;
+        UnityEngine.Vector3 position = this.transform.position;
         UnityEngine.GameObject go;
         UnityEngine.Vector3 diff;
         UnityEngine.GameObject[] tmp_0 = gos;
         for (int tmp_1 = 0; tmp_1 < tmp_0.Length; ++tmp_1)
         {
             go = tmp_0[tmp_1];
-            diff = ((UnityEngine.Component)go.transform).transform.position - position;
+            diff = go.transform.position - position;
             this.curDistance = diff.sqrMagnitude;
             if (!(this.curDistance >= distance))
             {

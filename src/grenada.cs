@@ -23,13 +23,13 @@ public class grenada : MonoBehaviour
 		}
 		// Moves along local Z at 15 units per second times power, so about 15 at launch and about
 		// 1.5 once decayed.
-		transform.Translate( new Vector3( ( float)0, ( float)0, ( power * Time.deltaTime * 15 ) ) );
+		transform.Translate( new Vector3( 0, 0, power * Time.deltaTime * 15 ) );
 		StartCoroutine( Expl () );
 	}
 	public virtual  IEnumerator  Expl ()
 	{
 		// Each coroutine explodes after two seconds unless a collision destroys the object first.
-		yield return new WaitForSeconds( ( float)2);
+		yield return new WaitForSeconds( 2 );
 		UnityEngine.Object.Instantiate( Exp,transform.position,transform.rotation);
 		UnityEngine.Object.Instantiate( ExpPc,transform.position,transform.rotation);
 		UnityEngine.Object.Destroy( gameObject );

@@ -17,7 +17,7 @@ public class into : MonoBehaviour
 			// Loading repeats every frame until the scene switch takes effect.
 			Application.LoadLevel( "MainMenu" );
 		}
-		transform.Rotate( new Vector3( ( float)0, 80 * Time.deltaTime, ( float)0 ) );
+		transform.Rotate( new Vector3( 0, 80 * Time.deltaTime, 0 ) );
 	}
 	public virtual  void  Main ()
 	{

@@ -49,10 +49,10 @@ public class targetShild : MonoBehaviour
 		{
 			timer += 1 * Time.deltaTime;
 		}
-		Debug.DrawRay( transform.TransformPoint( new Vector3( ( float)0, 0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( ( float)0, -0.2f, ( float)0 ) ), Color.red);
+		Debug.DrawRay( transform.TransformPoint( new Vector3( 0, 0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( 0, -0.2f, 0 ) ), Color.red);
 		RaycastHit hit = default(RaycastHit);
 		// Short downward probe from just ahead of the target checks for floor underneath.
-		if ( Physics.Raycast( transform.TransformPoint( new Vector3( ( float)0, 0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( ( float)0, -0.2f, ( float)0 ) ), out hit, ( float)0.2f ) )
+		if ( Physics.Raycast( transform.TransformPoint( new Vector3( 0, 0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( 0, -0.2f, 0 ) ), out hit, 0.2f ) )
 		{
 			if ( hit.collider.gameObject.tag == "Flor" )
 			{
@@ -65,9 +65,9 @@ public class targetShild : MonoBehaviour
 		{
 			findF = false;
 		}
-		Debug.DrawRay( transform.TransformPoint( new Vector3( ( float)0, -0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( ( float)0, ( float)2, ( float)0 ) ), Color.red);
+		Debug.DrawRay( transform.TransformPoint( new Vector3( 0, -0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( 0, 2, 0 ) ), Color.red);
 		// Upward probe of length 2 checks for an obstruction overlapping the target.
-		if ( Physics.Raycast( transform.TransformPoint( new Vector3( ( float)0, -0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( ( float)0, ( float)2, ( float)0 ) ), out hit, ( float)2 ) )
+		if ( Physics.Raycast( transform.TransformPoint( new Vector3( 0, -0.5f, 0.5f ) ), transform.TransformDirection( new Vector3( 0, 2, 0 ) ), out hit, 2 ) )
 		{
 			// Players and friends count as no obstruction, so the target does not move away from
 			// them.
@@ -97,12 +97,12 @@ public class targetShild : MonoBehaviour
 	public virtual  void  Place ()
 	{
 		// The integer overload excludes 2, so each of XP and ZP picks 0 or 1 evenly.
-		XP = (int)UnityEngine.Random.Range( 0, 2 );
-		ZP = (int)UnityEngine.Random.Range( 0, 2 );
+		XP = UnityEngine.Random.Range( 0, 2 );
+		ZP = UnityEngine.Random.Range( 0, 2 );
 		if ( XP == 0 )
 		{
 			// With TargetDist 1, x lands 15 to 35 from the parent, on the positive side.
-			float rnd = (float)UnityEngine.Random.Range( 15 * TargetDist, 35 * TargetDist );
+			float rnd = UnityEngine.Random.Range( 15 * TargetDist, 35 * TargetDist );
 			Vector3 newLocal = transform.localPosition;
 			newLocal.x = rnd;
 			transform.localPosition = newLocal;
@@ -111,21 +111,21 @@ public class targetShild : MonoBehaviour
 		{
 			// Mirrored range -35 to -15, so the target never sits within 15 units of the parent on
 			// x.
-			float rnd2 = (float)UnityEngine.Random.Range( -35 * TargetDist, -15 * TargetDist );
+			float rnd2 = UnityEngine.Random.Range( -35 * TargetDist, -15 * TargetDist );
 			Vector3 newLocal2 = transform.localPosition;
 			newLocal2.x = rnd2;
 			transform.localPosition = newLocal2;
 		}
 		if ( ZP == 0 )
 		{
-			float rnd3 = (float)UnityEngine.Random.Range( 15 * TargetDist, 35 * TargetDist );
+			float rnd3 = UnityEngine.Random.Range( 15 * TargetDist, 35 * TargetDist );
 			Vector3 newLocal3 = transform.localPosition;
 			newLocal3.z = rnd3;
 			transform.localPosition = newLocal3;
 		}
 		if ( ZP == 1 )
 		{
-			float rnd4 = (float)UnityEngine.Random.Range( -35 * TargetDist, -15 * TargetDist );
+			float rnd4 = UnityEngine.Random.Range( -35 * TargetDist, -15 * TargetDist );
 			Vector3 newLocal4 = transform.localPosition;
 			newLocal4.z = rnd4;
 			transform.localPosition = newLocal4;
