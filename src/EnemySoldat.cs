@@ -68,10 +68,9 @@ public class EnemySoldat : MonoBehaviour
         UnityEngine.Vector3 position =  this.transform.position;
         UnityEngine.GameObject go;
         UnityEngine.Vector3 diff;
-        UnityEngine.GameObject[] tmp_0 = gos;
-        for (int tmp_1 = 0; tmp_1 < tmp_0.Length; ++tmp_1)
+        for (int i = 0; i < gos.Length; ++i)
         {
-            go = tmp_0[tmp_1];
+            go = gos[i];
             diff =  (go.transform.position - position);
             this.curDistance = diff.sqrMagnitude;
             // Strict less-than: on a tie the earlier object in the array stays chosen.
@@ -97,10 +96,9 @@ public class EnemySoldat : MonoBehaviour
         UnityEngine.Vector3 position =  this.transform.position;
         UnityEngine.GameObject go;
         UnityEngine.Vector3 diff;
-        UnityEngine.GameObject[] tmp_0 = gos;
-        for (int tmp_1 = 0; tmp_1 < tmp_0.Length; ++tmp_1)
+        for (int i = 0; i < gos.Length; ++i)
         {
-            go = tmp_0[tmp_1];
+            go = gos[i];
             diff =  (go.transform.position - position);
             this.curDistance2 = diff.sqrMagnitude;
             if (!(this.curDistance2 >= distance))

@@ -72,11 +72,9 @@ public class MissionPosition : MonoBehaviour
 		float distance = Mathf.Infinity;
 		Vector3 position = transform.position;
 		Vector3 diff;
-		int index = 0;
-		GameObject[] enemies = gos;
-		for ( ; index < enemies.Length; index++ )
+		for ( int index = 0; index < gos.Length; index++ )
 		{
-			GameObject go = enemies[index];
+			GameObject go = gos[index];
 			diff = go.transform.position - position;
 			curDistance = diff.sqrMagnitude;
 			// Squared distances keep the ordering without a square root.
