@@ -31,7 +31,7 @@ public class CovertScript : MonoBehaviour
 
     public void OnCollisionExit ()
     {
-        StartCoroutine(tag());
+        StartCoroutine(Retag());
     }
 
     public IEnumerator Untag ()
@@ -41,10 +41,7 @@ public class CovertScript : MonoBehaviour
     }
 
 
-    /// <summary>
-    /// The new keyword hides the inherited tag property inside this class.
-    /// </summary>
-    public new IEnumerator tag ()
+    public IEnumerator Retag ()
     {
         yield return new WaitForSeconds(3);
         gameObject.tag = "Cover";

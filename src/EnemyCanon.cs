@@ -68,11 +68,11 @@ public class EnemyCanon : MonoBehaviour
         dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 
         Debug.DrawRay(ball.transform.TransformPoint(new Vector3(0, 0, 0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), Color.red);
-        RaycastHit ray = new RaycastHit();
+        RaycastHit hit = new RaycastHit();
         // Sight is a single 20-unit ray from the ball's origin along its forward axis.
-        if (Physics.Raycast(ball.transform.TransformPoint(new Vector3(0, 0, 0)), ball.transform.TransformDirection(new Vector3(0, 0,  20)), out ray, 20))
+        if (Physics.Raycast(ball.transform.TransformPoint(new Vector3(0, 0, 0)), ball.transform.TransformDirection(new Vector3(0, 0,  20)), out hit, 20))
         {
-            if (ray.collider.gameObject.tag == "Player")
+            if (hit.collider.gameObject.tag == "Player")
             {
              
                 findPl = true;

@@ -45,7 +45,7 @@ public class Friend3 : MonoBehaviour
 	{
 		if (health > 0)
 		{
-			RaycastHit a = new RaycastHit();
+			RaycastHit hit = new RaycastHit();
 
 			FindClosestEnemy();
 
@@ -63,9 +63,9 @@ public class Friend3 : MonoBehaviour
 				{
 					lookAtEnemy();
 
-					if (Physics.Raycast(transform.TransformPoint(new Vector3(0,1,0)), transform.TransformDirection(new Vector3(0, 0, 5)), out a, 5))
+					if (Physics.Raycast(transform.TransformPoint(new Vector3(0,1,0)), transform.TransformDirection(new Vector3(0, 0, 5)), out hit, 5))
 					{
-						if (a.collider.gameObject.tag == "Enemy" && EnmDist < (AtractDist/2))
+						if (hit.collider.gameObject.tag == "Enemy" && EnmDist < (AtractDist/2))
 						{
 							lookAtEnemy();
 

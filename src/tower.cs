@@ -69,10 +69,10 @@ public class tower : MonoBehaviour
 		FindClosestEnemy();
 		dist = closest == null ? Mathf.Infinity : Vector3.Distance(closest.transform.position, transform.position);
 		Debug.DrawRay(ball.transform.TransformPoint(new Vector3(0,0,0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), Color.red);
-		RaycastHit a = new RaycastHit();
-		if (Physics.Raycast(ball.transform.TransformPoint(new Vector3(0,0,0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), out a, 20))
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast(ball.transform.TransformPoint(new Vector3(0,0,0)), ball.transform.TransformDirection(new Vector3(0, 0, 20)), out hit, 20))
 		{
-			if (a.collider.gameObject.tag == "Enemy")
+			if (hit.collider.gameObject.tag == "Enemy")
 			{
 				findPl = true;
 			} else {
